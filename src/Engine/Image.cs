@@ -15,7 +15,7 @@ namespace Engine
         public int tex;
 
         TextureUnit _textureUnit = TextureUnit.Texture0;
-        public OpenTK.Graphics.OpenGL.PixelFormat SrcFormat = OpenTK.Graphics.OpenGL.PixelFormat.Rgba;
+        public OpenTK.Graphics.OpenGL.PixelFormat SrcFormat = OpenTK.Graphics.OpenGL.PixelFormat.Bgra;
         public PixelType SrcPixelType = PixelType.UnsignedByte;
         public PixelInternalFormat DstFormat = PixelInternalFormat.Rgba;
 
@@ -53,11 +53,12 @@ namespace Engine
             // The blend factors are stored and also applied to GL state straight away.
             SetBlending(src, dest);
 
-            GL.TexImage2D(TextureTarget.Texture2D, 0, DstFormat, data.Width, data.Height, 0, SrcFormat,
-                          SrcPixelType, data.Scan0);
+            tex = GL.GenTexture();
             GL.ActiveTexture(_textureUnit);
             GL.Enable(EnableCap.Texture2D);
             GL.BindTexture(TextureTarget.Texture2D, tex);
+            GL.TexImage2D(TextureTarget.Texture2D, 0, DstFormat, data.Width, data.Height, 0, SrcFormat,
+                          SrcPixelType, data.Scan0);
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMagFilter,
                             (int) TextureMagFilter);
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter,

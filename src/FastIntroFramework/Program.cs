@@ -31,10 +31,14 @@ namespace FastIntroFramework
             Time = 0;
             Keyboard.KeyDown += KeyboardKeyDown;
             // Scenes play in the order they are added.
+            this.Timeline.AddScene(new Title(this));
+            this.Timeline.AddScene(new EarthDestroyed(this));
             this.Timeline.AddScene(new MeetTheDolphin(this));
             this.Timeline.AddScene(new DrinkIt(this));
             this.Timeline.AddScene(new GetPlasmaDrunk(this));
+            this.Timeline.AddScene(new PlasmaHud(this));
             this.Timeline.AddScene(new VikingShip(this));
+            this.Timeline.AddScene(new Fractal(this));
             
         }
 

@@ -4,9 +4,9 @@ using OpenTK;
 using Engine;
 using OpenTK.Graphics.OpenGL;
 using OpenTKProject.Engine;
-using OpenTKProject.Source.Shapes;
 using FastIntroFramework;
 using Image = Engine.Image;
+using Boolean = System.Boolean;
 
 namespace FastIntroFramework.Scenes {
     /// <summary>
@@ -50,12 +50,12 @@ namespace FastIntroFramework.Scenes {
         {
             bgImage.Load("Images/plasmaMonitor.png");
             ixmerenLogo.Load("Images/ixmerensplash.png");
-            waterSplash.Init(1536, 2048, 16, 16, 4);
-            waterSplash.SetBlending();
             
             water.Load("Images/watersplash_big.png");
             water.TextureMagFilter = TextureMagFilter.Nearest;
             water.TextureMinFilter = TextureMinFilter.Nearest;
+            waterSplash.Init(ref water, 16, 16, 4);
+            waterSplash.SetBlending();
 
             plasmaFace.Load("Images/plasmaScared.png");
             plasmaFace.TextureMagFilter = TextureMagFilter.Nearest;

@@ -27,7 +27,7 @@ namespace FastIntroFramework.Scenes
         public PlasmaHud(GameWindow window)
             : base(window)
         {
-            BackgroundScene = new Plasma(window);
+            BackgroundScene = new GetPlasmaDrunk(window);
             scoreText = "";            
         }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using OpenTK;
 using OpenTK.Graphics.OpenGL;
+using Boolean = System.Boolean;
 
 namespace OpenTKProject.Engine {
     class GLUtils {
