@@ -38,8 +38,8 @@ namespace Engine
             if (frame < 0)
                 frame += frames;
             float u0 = (float)(frame % columns) / columns, u1 = u0 + 1f / columns;
-            // Image.Load uploads the sheet flipped, so the top row of the sheet is at v = 1.
-            float vTop = 1f - (float)(frame / columns) / rows, vBottom = vTop - 1f / rows;
+            // Texture coordinates as Image.Draw maps them: v = 0 at the top of the sheet.
+            float vTop = (float)(frame / columns) / rows, vBottom = vTop + 1f / rows;
             float frameW = (float)w / columns * scaleX, frameH = (float)h / rows * scaleY;
 
             GL.Enable(EnableCap.Texture2D);

@@ -1,6 +1,5 @@
 using System;
 using OpenTK;
-using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 
 namespace OpenTKProject.Engine {
