@@ -29,12 +29,10 @@ namespace FastIntro.Tests
         }
 
         /// <summary>
-        /// Draws one frame of the scene as Demo.OnRenderFrame does, without the swap. The drawing
-        /// space is set again, as Fractal leaves its own behind.
+        /// Draws one frame of the scene as Demo.OnRenderFrame does, without the swap.
         /// </summary>
         public static void Render(Scene scene, double time)
         {
-            Instance.core.Init();
             Frame.Clear();
             GL.PushMatrix();
             GL.PushAttrib(AttribMask.AllAttribBits);
@@ -46,8 +44,12 @@ namespace FastIntro.Tests
 
     static class Frame
     {
+        /// <summary>
+        /// Starts a frame in the demo's drawing space, which Fractal leaves behind.
+        /// </summary>
         public static void Clear()
         {
+            LoadedDemo.Instance.core.Init();
             GL.ClearColor(Color.Black);
             GL.Clear(ClearBufferMask.ColorBufferBit);
         }
