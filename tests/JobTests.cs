@@ -30,9 +30,8 @@ namespace FastIntro.Tests
         public void TitleCrawlsUpTwoAndAHalfPixelsAFrame()
         {
             Title title = LoadedDemo.Scene<Title>();
-            for (int i = 0; i < 299; i++)
+            for (int i = 0; i < 300; i++)
                 LoadedDemo.Render(title, 0);
-            LoadedDemo.Render(title, 0);
             // After 300 frames the area's top is at 800 - 750 = 50: the first line from 110, the
             // last ending near 540.
             int[,] frame = Frame.Read();
