@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using Engine;
 using FastIntroFramework.Scenes;
@@ -80,16 +81,40 @@ namespace FastIntro.Tests
         public void ParticlesLeaveThePictureOnceTheSystemIsOff()
         {
             Image dot = Picture(8, 8, Color.Lime, Color.Lime);
-            PointSpriteParticleSystem system = new PointSpriteParticleSystem();
-            system.Init(ref dot, 10, 1, 0, 0, 0, 8);
+            // Drifts 0 and 25 pixels an update, ages 0.9 and 0.
+            PointSpriteParticleSystem system = new DrawnParticles(0.5, 0.5, 0.9, 0.75, 0.5, 0);
+            system.Init(ref dot, 2, 1, 100, 0, 0, 8);
             system.Update(0.05);
             Draw(() => system.Draw(100, 100));
             Assert.Equal(0x00FF00, Frame.At(100, 100));
+            Assert.Equal(0x00FF00, Frame.At(125, 100));
 
+            // The first expires and leaves; the second goes on with its own drift.
             system.active = false;
-            system.Update(1);
+            system.Update(0.15);
             Draw(() => system.Draw(100, 100));
             Assert.Equal(0, Frame.At(100, 100));
+            Assert.Equal(0, Frame.At(125, 100));
+            Assert.Equal(0x00FF00, Frame.At(150, 100));
+
+            system.Update(1);
+            Draw(() => system.Draw(100, 100));
+            Assert.False(Frame.Shows(Frame.Read(), 0x00FF00, 0, 720));
+        }
+
+        /// <summary>
+        /// A particle system whose random draws are the given ones, in turn.
+        /// </summary>
+        class DrawnParticles : PointSpriteParticleSystem
+        {
+            class Draws : Random
+            {
+                readonly Queue<double> draws;
+                public Draws(double[] draws) { this.draws = new Queue<double>(draws); }
+                protected override double Sample() { return draws.Dequeue(); }
+            }
+
+            public DrawnParticles(params double[] draws) { random = new Draws(draws); }
         }
 
         [Fact]

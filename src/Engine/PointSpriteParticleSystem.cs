@@ -21,14 +21,17 @@ namespace Engine
         }
 
         /// <summary>
-        /// Swaps only the vertex slots, so that active particles stay packed at the front of the
-        /// array.
+        /// Swaps the vertex slots with their particle records, so that active particles stay
+        /// packed at the front of the array.
         /// </summary>
         void SwitchVertices(int a, int b)
         {
             Vertex v = vbo.vertices[a];
             vbo.vertices[a] = vbo.vertices[b];
             vbo.vertices[b] = v;
+            Particle p = particles[a];
+            particles[a] = particles[b];
+            particles[b] = p;
         }
 
         void GenerateParticle(int i)
@@ -48,6 +51,7 @@ namespace Engine
                 {
                     this.lenght -= 1;
                     SwitchVertices(i, this.lenght);
+                    i = this.lenght;
                 }
             }
             else
@@ -56,6 +60,7 @@ namespace Engine
                 {
                     this.lenght += 1;
                     SwitchVertices(i, this.lenght - 1);
+                    i = this.lenght - 1;
                 }
 
                 vbo.vertices[i].x = this.x;
