@@ -59,6 +59,7 @@ namespace Engine
             GL.BindTexture(TextureTarget.Texture2D, tex);
             GL.TexImage2D(TextureTarget.Texture2D, 0, DstFormat, data.Width, data.Height, 0, SrcFormat,
                           SrcPixelType, data.Scan0);
+            img.UnlockBits(data);
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMagFilter,
                             (int) TextureMagFilter);
             GL.TexParameter(TextureTarget.Texture2D, TextureParameterName.TextureMinFilter,
@@ -82,12 +83,13 @@ namespace Engine
         public void Load(String file)
         {
             // The blend factors already stored on this image are used.
-            Load((Bitmap)Bitmap.FromFile(file), blendingFactorSrc, blendingFactorDest);
+            using (Bitmap img = (Bitmap)Bitmap.FromFile(file))
+                Load(img, blendingFactorSrc, blendingFactorDest);
         }
 
         public void Load(Bitmap img, BlendingFactorSrc src)
         {
-            Load(img, blendingFactorSrc, blendingFactorDest);
+            Load(img, src, blendingFactorDest);
         }
 
         public void Draw(int left, int top)

@@ -42,7 +42,9 @@ namespace OpenTKProject.Engine {
             GL.GetShader(ID, ShaderParameter.CompileStatus, out compileResult);
             // A failed compile throws with the driver's info log in the message.
             if (compileResult == 0) {
-                throw new GraphicsException(String.Format("Error compiling {0} shader: {1}", type.ToString(), GL.GetShaderInfoLog(ID)));
+                String message = String.Format("Error compiling {0} shader: {1}", type.ToString(), GL.GetShaderInfoLog(ID));
+                Dispose();
+                throw new GraphicsException(message);
             }
         }
 
@@ -64,7 +66,9 @@ namespace OpenTKProject.Engine {
 
             GL.GetShader(ID, ShaderParameter.CompileStatus, out compileResult);
             if (compileResult == 0) {
-                throw new GraphicsException(String.Format("Error compiling {0} shader: {1}", type.ToString(), GL.GetShaderInfoLog(ID)));
+                String message = String.Format("Error compiling {0} shader: {1}", type.ToString(), GL.GetShaderInfoLog(ID));
+                Dispose();
+                throw new GraphicsException(message);
             }
         }
         #region IDisposable Members
