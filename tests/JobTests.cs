@@ -70,12 +70,12 @@ namespace FastIntro.Tests
             scene.OnUpdateFrame(0);
             scene.OnUpdateFrame(5.9);
             LoadedDemo.Render(scene, 5.9);
-            Assert.Equal(Dolphin, Frame.At(300, 570));
+            Assert.Equal(Dolphin, Frame.At(640, 570));
 
             scene.OnUpdateFrame(6.1);
             LoadedDemo.Render(scene, 6.1);
             Assert.Contains(Frame.At(300, 150), new[] { 0xE0C020, 0xD0B010, 0xC0A000, 0xB09000 });
-            Assert.Equal(Space, Frame.At(300, 570));
+            Assert.Equal(Space, Frame.At(640, 570));
         }
 
         [Fact]

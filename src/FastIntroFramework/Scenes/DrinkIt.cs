@@ -35,26 +35,25 @@ namespace FastIntroFramework.Scenes
 
         public override void OnResize(EventArgs e)
         {
-            // Resize puts the face at x 100 while OnLoad centres it, so whichever ran last
-            // decides.
-            left = 100;
+            // Centres the face again, as OnLoad does.
+            left = (_gameWindow.Width - dolphinFace.w) / 2;
             top = _gameWindow.Height - dolphinFace.h;
         }
 
         public override void OnLoad(EventArgs e)
         {
             bgImage.Load("Images/space.png");
+            dolphinFace.TextureMagFilter = TextureMagFilter.Nearest;
+            dolphinFace.TextureMinFilter = TextureMinFilter.Nearest;
             dolphinFace.Load("Images/dolphinTalking.png");
             // A 400x300 face on a 1280x720 window gives (440, 420).
             left = (_gameWindow.Width - dolphinFace.w) / 2;
             top = _gameWindow.Height - dolphinFace.h;
-            dolphinFace.TextureMagFilter = TextureMagFilter.Nearest;
-            dolphinFace.TextureMinFilter = TextureMinFilter.Nearest;
             dolphinFace.SetBlending();
 
-            pitcher.Load("Images/beerSprite.png");
             pitcher.TextureMagFilter = TextureMagFilter.Nearest;
             pitcher.TextureMinFilter = TextureMinFilter.Nearest;
+            pitcher.Load("Images/beerSprite.png");
             pitcher.SetBlending();
 
             writer = new MyTextWriter(_gameWindow.Size, new Size(600, 250), 32);

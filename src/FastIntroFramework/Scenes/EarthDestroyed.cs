@@ -32,9 +32,9 @@ namespace FastIntroFramework.Scenes
             earth.Load("Images/earth_small.png");
             planet1.Load("Images/planet1_small.png");
             planet2.Load("Images/planet2_small.png");
-            rocket.Load("Images/rocket.png");
             rocket.TextureMagFilter = TextureMagFilter.Nearest;
             rocket.TextureMinFilter = TextureMinFilter.Nearest;
+            rocket.Load("Images/rocket.png");
             rocket.SetBlending();
             position = PointF.Empty;
             velocity = new PointF(0, -100);

@@ -51,15 +51,15 @@ namespace FastIntroFramework.Scenes {
             bgImage.Load("Images/plasmaMonitor.png");
             ixmerenLogo.Load("Images/ixmerensplash.png");
             
-            water.Load("Images/watersplash_big.png");
             water.TextureMagFilter = TextureMagFilter.Nearest;
             water.TextureMinFilter = TextureMinFilter.Nearest;
+            water.Load("Images/watersplash_big.png");
             waterSplash.Init(ref water, 16, 16, 4);
             waterSplash.SetBlending();
 
-            plasmaFace.Load("Images/plasmaScared.png");
             plasmaFace.TextureMagFilter = TextureMagFilter.Nearest;
             plasmaFace.TextureMinFilter = TextureMinFilter.Nearest;
+            plasmaFace.Load("Images/plasmaScared.png");
             plasmaFace.SetBlending();
 
             writer = new MyTextWriter(_gameWindow.Size, new Size(600, 250), 32);
@@ -70,9 +70,9 @@ namespace FastIntroFramework.Scenes {
             writer.Clear();
             writer.BGColor = Color.FromArgb(0, Color.White);            
 
-            _hud.Load("Images/hud.png");
             _hud.TextureMagFilter = TextureMagFilter.Nearest;
             _hud.TextureMinFilter = TextureMinFilter.Nearest;            
+            _hud.Load("Images/hud.png");
 
             // Sized from _hud.w and _hud.h, so this must follow _hud.Load.
             hudWriter = new MyTextWriter(_gameWindow.Size, new Size(_hud.w - 600, _hud.h - 10), 26);
@@ -83,9 +83,9 @@ namespace FastIntroFramework.Scenes {
             textPos.Y = 20;
             hudWriter.AddLine("SCORE", textPos, Brushes.Yellow);
 
-            _hudface.Load("Images/plasmafaceStaticscared.png");
             _hudface.TextureMagFilter = TextureMagFilter.Nearest;
             _hudface.TextureMinFilter = TextureMinFilter.Nearest;
+            _hudface.Load("Images/plasmafaceStaticscared.png");
             _sprite.Init(ref _hudface, 1, 4, 2);
             _sprite.SetBlending();
         }

@@ -60,9 +60,9 @@ namespace FastIntroFramework.Scenes
             writer.Clear();
             writer.BGColor = Color.FromArgb(0, Color.MidnightBlue);
             
-            _hud.Load("Images/hud.png");
             _hud.TextureMagFilter = TextureMagFilter.Nearest;
             _hud.TextureMinFilter = TextureMinFilter.Nearest;
+            _hud.Load("Images/hud.png");
 
             // The writer size comes from _hud.w and _hud.h, so this must come after _hud.Load,
             // which sets them.
@@ -74,9 +74,9 @@ namespace FastIntroFramework.Scenes
             textPos.Y = 20;
             hudWriter.AddLine("SCORE", textPos, Brushes.Yellow);
 
-            _hudface.Load("Images/plasmaFace.png");
             _hudface.TextureMagFilter = TextureMagFilter.Nearest;
             _hudface.TextureMinFilter = TextureMinFilter.Nearest;
+            _hudface.Load("Images/plasmaFace.png");
             _sprite.Init(ref _hudface, 4, 1, 4);
             _sprite.SetBlending();
             
