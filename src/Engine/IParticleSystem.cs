@@ -22,7 +22,7 @@ namespace Engine
         protected Particle[] particles;
         protected int numParticles;
         /// <summary>The number of active particles, packed at the front of the vertices.</summary>
-        protected int lenght;
+        protected int length;
         public float x, y;
         protected float speed, dirX, dirY;
         protected double time;
@@ -38,7 +38,7 @@ namespace Engine
             this.speed = speed;
             this.dirX = dirX;
             this.dirY = dirY;
-            this.lenght = 0;
+            this.length = 0;
             this.active = true;
             // Every particle is due at the first Update, which spawns it.
             for (int i = 0; i < particles; ++i)
@@ -56,7 +56,7 @@ namespace Engine
             GL.BindTexture(TextureTarget.Texture2D, image.tex);
         }
 
-        protected void EndA()
+        protected void End()
         {
             GL.BindTexture(TextureTarget.Texture2D, 0);
             GL.PopMatrix();

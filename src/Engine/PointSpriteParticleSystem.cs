@@ -40,7 +40,7 @@ namespace Engine
         }
 
         /// <summary>
-        /// The first lenght vertices are the active ones. Activating grows that range and
+        /// The first length vertices are the active ones. Activating grows that range and
         /// deactivating shrinks it, with a swap across the boundary.
         /// </summary>
         void GenerateParticle(int i, bool active)
@@ -49,18 +49,18 @@ namespace Engine
             {
                 if (particles[i].active)
                 {
-                    this.lenght -= 1;
-                    SwitchVertices(i, this.lenght);
-                    i = this.lenght;
+                    this.length -= 1;
+                    SwitchVertices(i, this.length);
+                    i = this.length;
                 }
             }
             else
             {
                 if (!particles[i].active)
                 {
-                    this.lenght += 1;
-                    SwitchVertices(i, this.lenght - 1);
-                    i = this.lenght - 1;
+                    this.length += 1;
+                    SwitchVertices(i, this.length - 1);
+                    i = this.length - 1;
                 }
 
                 vbo.vertices[i].x = this.x;
@@ -106,9 +106,9 @@ namespace Engine
                 GL.TexEnv(TextureEnvTarget.PointSprite, TextureEnvParameter.CoordReplace, 1);
                 GL.Enable(EnableCap.PointSprite);
                 // Only the packed active range is rendered.
-                vbo.Draw(this.lenght, BeginMode.Points);
+                vbo.Draw(this.length, BeginMode.Points);
                 GL.Disable(EnableCap.PointSprite);
-                this.EndA();
+                this.End();
             }
         }
     }
