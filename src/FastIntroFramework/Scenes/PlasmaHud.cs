@@ -54,8 +54,8 @@ namespace FastIntroFramework.Scenes
             
             writer = new MyTextWriter(_gameWindow.Size, new Size(1, 1), 22);
             PointF textPos = PointF.Empty;
-            textPos.X = 00;
-            textPos.Y = 00;
+            textPos.X = 0;
+            textPos.Y = 0;
 
             writer.Clear();
             writer.BGColor = Color.FromArgb(0, Color.MidnightBlue);
